@@ -17,7 +17,7 @@ namespace NinjaTrader.Data
     {
         private readonly List<double> values = new();
         public double this[int barsAgo] => values[values.Count - 1 - barsAgo];
-        public int Count => values.Count;
+        internal int Count => values.Count;
         internal void Add(double value) => values.Add(value);
     }
 }
