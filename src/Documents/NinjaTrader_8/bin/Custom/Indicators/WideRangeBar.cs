@@ -89,11 +89,11 @@ namespace NinjaTrader.NinjaScript.Indicators
 				if(DrawObjects[x.name] == null)	continue;
 				if(!(DrawObjects[x.name] is Rectangle)) continue;
 				
-				var rect_attempt = DrawObjects[x.name] as Rectangle;
+				var rect = DrawObjects[x.name] as Rectangle;
 				
 				if(x.type.Equals("Red"))
 				{
-					if(High[0] > rect_attempt.StartAnchor.Price)
+					if(High[0] > rect.StartAnchor.Price)
 					{
 						x.filled = true;
 						if(AlertOnGapFilled)
@@ -104,13 +104,12 @@ namespace NinjaTrader.NinjaScript.Indicators
 					}
 					else x.barsAgo = x.barsAgo - 1;
 					
-					var rect = DrawObjects[x.name] as Rectangle;
 					rect.EndAnchor.BarsAgo = x.barsAgo;
 				}
 				
 				if(x.type.Equals("Green"))
 				{	
-					if(Low[0] < rect_attempt.StartAnchor.Price)
+					if(Low[0] < rect.StartAnchor.Price)
 					{
 						x.filled = true;
 						if(AlertOnGapFilled)
@@ -121,7 +120,6 @@ namespace NinjaTrader.NinjaScript.Indicators
 					}
 					else x.barsAgo = x.barsAgo - 1;
 					
-					var rect = DrawObjects[x.name] as Rectangle;
 					rect.EndAnchor.BarsAgo = x.barsAgo;
 				}
 			}
@@ -130,7 +128,6 @@ namespace NinjaTrader.NinjaScript.Indicators
 			
 			if(ShowZones)
 			{
-				float boxThickness = BoxOutlineSize;
 				if((CurrentBars[0] - 1 == lastWRBBar))
 				{
 
@@ -148,7 +145,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 							rectangle.Add(rectangle2);
 							
 							if(!LockGap) rect.IsLocked = false;
-							rect.OutlineStroke = new NinjaTrader.Gui.Stroke(rect.OutlineStroke.Brush, boxThickness);
+							rect.OutlineStroke = new NinjaTrader.Gui.Stroke(rect.OutlineStroke.Brush, BoxOutlineSize);
 							if(AlertOnGapCreated)
 							{
 								Alert("Gap", NinjaTrader.NinjaScript.Priority.High, "Gap Created", SoundGapCreated, SecondsToReArm, Brushes.Black, Brushes.Yellow);
@@ -169,7 +166,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 							rectangle.Add(mr);
 							
 							if(!LockGap) rectangle2.IsLocked = false;
-							rectangle2.OutlineStroke = new NinjaTrader.Gui.Stroke(rectangle2.OutlineStroke.Brush, boxThickness); 
+							rectangle2.OutlineStroke = new NinjaTrader.Gui.Stroke(rectangle2.OutlineStroke.Brush, BoxOutlineSize); 
 							if(AlertOnGapCreated)
 							{
 								Alert("Gap", NinjaTrader.NinjaScript.Priority.High, "Gap Created", SoundGapCreated, SecondsToReArm, Brushes.Black, Brushes.Yellow);
