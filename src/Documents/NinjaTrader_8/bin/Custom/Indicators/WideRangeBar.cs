@@ -22,7 +22,7 @@ namespace NinjaTrader.NinjaScript.Indicators
     public class WideRangeBar : Indicator
     {
 		
-		private List<MyRectangle> rectangle = new List<MyRectangle>();
+		private List<MyRectangle> rectangles = new List<MyRectangle>();
 		private int lastWRBBar;
 		
         protected override void OnStateChange()
@@ -62,21 +62,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 			if(CurrentBar < 10) return;
 			
 			double candleToCheck = 0;
-			double zoneHeight	= 0;
-			double zoneBottom	= 0;
+			double barRange		= 0;
+			double barMiddle	= 0;
 						
 			if(IsRedBar(0))
 			{		
 				candleToCheck	= Open[0] - Close[0];
-				zoneHeight		= High[0] - Low[0];
-				zoneBottom		= Low[0] + (zoneHeight / 2);
+				barRange		= High[0] - Low[0];
+				barMiddle		= Low[0] + (barRange / 2);
 			}
 			
 			if(IsGreenBar(0))
 			{	
 				candleToCheck	= Close[0] - Open[0];
-				zoneHeight		= High[0] - Low[0];
-				zoneBottom		= High[0] - (zoneHeight / 2);
+				barRange		= High[0] - Low[0];
+				barMiddle		= High[0] - (barRange / 2);
 			}
 			
 			double candle1 = Math.Abs(Open[1] - Close[1]);
@@ -84,7 +84,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 			double candle3 = Math.Abs(Open[3] - Close[3]);
 			
 			
-			foreach(var x in rectangle.Where(x => !x.filled))
+			foreach(var x in rectangles.Where(x => !x.filled))
 			{
 				if(DrawObjects[x.name] == null)	continue;
 				if(!(DrawObjects[x.name] is Rectangle)) continue;
@@ -136,13 +136,13 @@ namespace NinjaTrader.NinjaScript.Indicators
 						if(High[0] <= Low[2])
 						{
 							Rectangle rect = Draw.Rectangle(this, CurrentBars[0].ToString() + "WRB", false, 1, Low[2], -1, High[0], BoxOutlineColorShort, BoxFillColorShort, BoxColorOpacity);
-							MyRectangle rectangle2 		= new MyRectangle();
-							rectangle2.name				= CurrentBars[0].ToString() + "WRB";
-							rectangle2.filled			= false;
-							rectangle2.type				= "Red";
-							rectangle2.barsAgo			= -1;
+							MyRectangle myRectangle		= new MyRectangle();
+							myRectangle.name				= CurrentBars[0].ToString() + "WRB";
+							myRectangle.filled			= false;
+							myRectangle.type				= "Red";
+							myRectangle.barsAgo			= -1;
 
-							rectangle.Add(rectangle2);
+							rectangles.Add(myRectangle);
 							
 							if(!LockGap) rect.IsLocked = false;
 							rect.OutlineStroke = new NinjaTrader.Gui.Stroke(rect.OutlineStroke.Brush, BoxOutlineSize);
@@ -156,17 +156,17 @@ namespace NinjaTrader.NinjaScript.Indicators
 					{
 						if(Low[0] >= High[2])
 						{
-							Rectangle rectangle2 = Draw.Rectangle(this, CurrentBars[0].ToString() + "WRB", false, 1, High[2], -1, Low[0], BoxOutlineColorLong, BoxFillColorLong, BoxColorOpacity);
-							MyRectangle mr 				= new MyRectangle();
-							mr.name						= CurrentBars[0].ToString() + "WRB";
-							mr.filled					= false;
-							mr.type						= "Green";
-							mr.barsAgo					= -1;
+							Rectangle rect = Draw.Rectangle(this, CurrentBars[0].ToString() + "WRB", false, 1, High[2], -1, Low[0], BoxOutlineColorLong, BoxFillColorLong, BoxColorOpacity);
+							MyRectangle myRectangle		= new MyRectangle();
+							myRectangle.name				= CurrentBars[0].ToString() + "WRB";
+							myRectangle.filled			= false;
+							myRectangle.type				= "Green";
+							myRectangle.barsAgo			= -1;
 
-							rectangle.Add(mr);
+							rectangles.Add(myRectangle);
 							
-							if(!LockGap) rectangle2.IsLocked = false;
-							rectangle2.OutlineStroke = new NinjaTrader.Gui.Stroke(rectangle2.OutlineStroke.Brush, BoxOutlineSize); 
+							if(!LockGap) rect.IsLocked = false;
+							rect.OutlineStroke = new NinjaTrader.Gui.Stroke(rect.OutlineStroke.Brush, BoxOutlineSize); 
 							if(AlertOnGapCreated)
 							{
 								Alert("Gap", NinjaTrader.NinjaScript.Priority.High, "Gap Created", SoundGapCreated, SecondsToReArm, Brushes.Black, Brushes.Yellow);
@@ -181,7 +181,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 			{
 				if(ShowWRBDiamond)
 				{
-					Draw.Diamond(this, CurrentBars[0].ToString() + "Diamond", true, 0, zoneBottom, WRBDotColor);
+					Draw.Diamond(this, CurrentBars[0].ToString() + "Diamond", true, 0, barMiddle, WRBDotColor);
 				}
 				lastWRBBar = CurrentBars[0];
 			}
